@@ -7,9 +7,14 @@ namespace ChangePcDescription.Tests
 {
     // Main reads Environment.GetCommandLineArgs(), so each test starts the built program as a process
     // with its own WMI_STUB_FILE.
-    public class ProgramTests
+    public class ProgramTests : IDisposable
     {
         private readonly string storeFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+
+        public void Dispose()
+        {
+            File.Delete(storeFile);
+        }
 
         private (string Output, int ExitCode) Run(params string[] switches)
         {
@@ -52,7 +57,7 @@ namespace ChangePcDescription.Tests
         {
             var output = Run("/CHANGE", "X", "/delete").Output;
 
-            Assert.True(output.IndexOf("changed to new description X") < output.IndexOf("-> delete description"));
+            Assert.Contains("-> changed to new description X\nTrying delete PC description\n-> found description X\n", output);
             Assert.Equal("", File.ReadAllText(storeFile));
         }
 

@@ -56,8 +56,8 @@ namespace ChangePcDescription
                         {
                             if (obj_Instance.Properties["Description"] != null)
                             {
-                                var currnentDescription = Convert.ToString(obj_Instance.Properties["Description"].Value);
-                                Console.WriteLine("-> found description {0}", currnentDescription);
+                                var currentDescription = Convert.ToString(obj_Instance.Properties["Description"].Value);
+                                Console.WriteLine("-> found description {0}", currentDescription);
                                 obj_Instance.Properties["Description"].Value = newValue;
                                 // Put writes the change back through WMI; without it the new value
                                 // stays only in this local object.
@@ -93,8 +93,8 @@ namespace ChangePcDescription
                         {
                             if (obj_Instance.Properties["Description"] != null)
                             {
-                                var currnentDescription = Convert.ToString(obj_Instance.Properties["Description"].Value);
-                                Console.WriteLine("-> found description {0}", currnentDescription);
+                                var currentDescription = Convert.ToString(obj_Instance.Properties["Description"].Value);
+                                Console.WriteLine("-> found description {0}", currentDescription);
                                 // Clearing means writing an empty string, not removing the
                                 // property.
                                 obj_Instance.Properties["Description"].Value = "";

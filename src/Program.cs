@@ -15,7 +15,7 @@ namespace ChangePcDescription
             {
                 // Every switch is handled in order, so "/change X /delete" sets the description
                 // and then clears it again.
-                for (var i = 1; i <= parameters.Length - 1; i++)
+                for (var i = 1; i < parameters.Length; i++)
                 {
                     // The value after /change is also checked as a switch on the next pass, so a
                     // description of "/delete" also clears it.

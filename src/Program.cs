@@ -22,8 +22,8 @@ namespace ChangePcDescription
                     if (string.Equals(parameters[i], "/change", StringComparison.OrdinalIgnoreCase))
                     {
                         // The value is the argument right after /change; if /change is last, the
-                        // null becomes an empty string and nothing is changed.
-                        var newDescription = ((i + 1 < parameters.Length ? parameters[i + 1] : null) ?? "").Trim();
+                        // value is empty and nothing is changed.
+                        var newDescription = (i + 1 < parameters.Length ? parameters[i + 1] : "").Trim();
                         // A blank or whitespace-only value is skipped silently; clearing is done
                         // only through /delete.
                         if (!string.IsNullOrWhiteSpace(newDescription))
